@@ -241,9 +241,10 @@ namespace ScintillaNET
             set { _Owner.Box.Select(value, Length); }
         }
 
+        // Mono's SelectionLength counts a "\n" inside the selection twice.
         public int Length
         {
-            get { return _Owner.Box.SelectionLength; }
+            get { return _Owner.Box.SelectedText.Length; }
             set { _Owner.Box.Select(Start, value); }
         }
 

@@ -196,7 +196,7 @@ namespace ScintillaNET
         {
             _bBusy = true;
             int iStart = Box.SelectionStart;
-            int iLength = Box.SelectionLength;
+            int iLength = Selection.Length;
 
             Box.SelectAll();
             Box.SelectionBackColor = Box.BackColor;
@@ -281,7 +281,7 @@ namespace ScintillaNET
 
             e.Handled = true;
             int iStart = Box.SelectionStart;
-            CurrentPos = iStart + Edit(iStart, Box.SelectionLength, c == '\t' ? new string(' ', Indentation.TabWidth) : c.ToString());
+            CurrentPos = iStart + Edit(iStart, Selection.Length, c == '\t' ? new string(' ', Indentation.TabWidth) : c.ToString());
             CharAdded?.Invoke(this, new CharAddedEventArgs(c));
         }
 
@@ -290,7 +290,7 @@ namespace ScintillaNET
         {
             e.Handled = e.Control && (e.KeyCode == Keys.Z || e.KeyCode == Keys.Y || e.KeyCode == Keys.V);
             if (e.Handled && e.KeyCode == Keys.V)
-                CurrentPos = Box.SelectionStart + Edit(Box.SelectionStart, Box.SelectionLength, Clipboard.GetText());
+                CurrentPos = Box.SelectionStart + Edit(Box.SelectionStart, Selection.Length, Clipboard.GetText());
             else if (e.Handled)
                 Revert(e.KeyCode == Keys.Y);
         }
