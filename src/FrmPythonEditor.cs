@@ -743,7 +743,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                         break;
                     case "AddFileToEmailNotification":
                         scintillaCode.InsertText(scintillaCode.CurrentPos + 1, ")");
-                        scintillaCode.CallTip.Show("bool AppendToFile(string pPathToFile)");
+                        scintillaCode.CallTip.Show("bool AddFileToEmailNotification(string pPathToFile)");
                         break;
                     case "AppendToFile":
                         scintillaCode.InsertText(scintillaCode.CurrentPos + 1, ")");
