@@ -1,5 +1,22 @@
 namespace Calranex.Unity.Connection.PythonScriptingHost
 {
-    // PLACEHOLDER: replaced by the script engine work.
-    public enum ProcDataType { BigInt, Boolean, Byte, Char, Date, DateTime, Integer, LVarChar, NVarChar, SmallInt, Text, VarChar }
+    /// <summary>
+    /// The type of a stored procedure parameter passed to Helpers.AddCommandParam; Helpers maps each
+    /// to its PostgreSQL type.
+    /// </summary>
+    public enum ProcDataType
+    {
+        BigInt,
+        Boolean,
+        Byte,
+        Char,
+        Date,
+        DateTime,
+        Integer,
+        LVarChar,
+        NVarChar,
+        SmallInt,
+        Text,
+        VarChar
+    }
 }
