@@ -1,0 +1,518 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Calranex.Utility;
+using NAudio.Codecs;
+using NAudio.Wave;
+using Npgsql;
+using NpgsqlTypes;
+
+namespace Calranex.Unity.Connection.PythonScriptingHost
+{
+    /// <summary>
+    /// The object named Helpers in a script's scope: calls on the active database of the Connection
+    /// server, on files and on time. A failing call logs an "(error)" line and returns its failure value.
+    /// </summary>
+    public class Helpers
+    {
+        #region Class variables...
+
+        private NpgsqlCommand _ProcCommand;
+        private readonly Stopwatch _Timer = new Stopwatch();
+
+        #endregion
+
+
+        #region Public properties and methods...
+
+        public void SetActiveDatabase(string pDatabaseName)
+        {
+            GlobalItems.CurrentConnectionServer.ActiveDatabaseName = pDatabaseName;
+        }
+
+        public int GetCount(string pCountQuery, string[] pParameters)
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oCommand = NewCommand(oConnection, pCountQuery, pParameters))
+                {
+                    return Convert.ToInt32(oCommand.ExecuteScalar());
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("GetCount", ex);
+                return -1;
+            }
+        }
+
+        public string GetSingleValue(string pQueryString, params object[] pParams)
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oCommand = NewCommand(oConnection, pQueryString, pParams))
+                {
+                    return Convert.ToString(oCommand.ExecuteScalar());
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("GetSingleValue", ex);
+                return "";
+            }
+        }
+
+        public bool ExecuteQuery(string pQuery, string[] pParameters)
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oCommand = NewCommand(oConnection, pQuery, pParameters))
+                {
+                    oCommand.ExecuteNonQuery();
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("ExecuteQuery", ex);
+                return false;
+            }
+        }
+
+        public DataTable CreateDataTable(string pSql, string[] pParameters)
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oAdapter = new NpgsqlDataAdapter(NewCommand(oConnection, pSql, pParameters)))
+                {
+                    // Fill, unlike DataTable.Load, leaves the columns writable for the script.
+                    var oTable = new DataTable();
+                    oAdapter.Fill(oTable);
+                    return oTable;
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("CreateDataTable", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Inserts every row into pTargetTableName, matching the table's columns by name, in one transaction.
+        /// </summary>
+        public bool InsertDataTableIntoDatabase(DataTable pTable, string pTargetTableName)
+        {
+            try
+            {
+                var aColumns = pTable.Columns.Cast<DataColumn>().ToArray();
+                var sSql = "INSERT INTO " + pTargetTableName + " (" +
+                           string.Join(", ", aColumns.Select(c => "\"" + c.ColumnName.Replace("\"", "\"\"") + "\"")) + ") VALUES (" +
+                           string.Join(", ", aColumns.Select((c, i) => "$" + (i + 1))) + ")";
+
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oTransaction = oConnection.BeginTransaction())
+                {
+                    foreach (DataRow oRow in pTable.Rows)
+                    {
+                        using (var oCommand = NewCommand(oConnection, sSql, oRow.ItemArray))
+                            oCommand.ExecuteNonQuery();
+                    }
+                    oTransaction.Commit();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogError("InsertDataTableIntoDatabase", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Starts a stored procedure call; AddCommandParam adds its parameters and ExecuteProc runs it.
+        /// </summary>
+        public void StartNewCommand(string pStoredProcName)
+        {
+            _ProcCommand = new NpgsqlCommand(pStoredProcName) { CommandType = CommandType.StoredProcedure };
+        }
+
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, string pValue)
+        {
+            AddProcParam(pParamName, pDataType, pValue);
+        }
+
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, bool pValue)
+        {
+            AddProcParam(pParamName, pDataType, pValue);
+        }
+
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, DateTime pValue)
+        {
+            AddProcParam(pParamName, pDataType, pValue);
+        }
+
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, int pValue)
+        {
+            AddProcParam(pParamName, pDataType, pValue);
+        }
+
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, long pValue)
+        {
+            AddProcParam(pParamName, pDataType, pValue);
+        }
+
+        /// <summary>
+        /// Runs the procedure and returns pColumnName (the first column when empty) of the row it
+        /// returns, which holds its INOUT parameters; "" when there is none.
+        /// </summary>
+        public string ExecuteProc(string pColumnName = "")
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                {
+                    _ProcCommand.Connection = oConnection;
+                    using (var oReader = _ProcCommand.ExecuteReader())
+                    {
+                        if (!oReader.Read())
+                            return "";
+
+                        return Convert.ToString(pColumnName.Length == 0 ? oReader[0] : oReader[pColumnName]);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("ExecuteProc", ex);
+                return "";
+            }
+        }
+
+        public void ExecuteProc_NoRet()
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                {
+                    _ProcCommand.Connection = oConnection;
+                    _ProcCommand.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("ExecuteProc_NoRet", ex);
+            }
+        }
+
+        /// <summary>
+        /// Compares the server's version ("12.5.1.21900-3": major.minor.rev.build-es) with the one given.
+        /// </summary>
+        public bool IsConnectionVersionAtLeast(int pMajor, int pMinor, int pRev, int pBuild, int pEs)
+        {
+            try
+            {
+                var aServer = GlobalItems.CurrentConnectionServer.UnityVersionString.Split('.', '-').Select(int.Parse).ToArray();
+                var aWanted = new[] { pMajor, pMinor, pRev, pBuild, pEs };
+
+                for (var iPart = 0; iPart < aWanted.Length; iPart++)
+                {
+                    if (aServer[iPart] != aWanted[iPart])
+                        return aServer[iPart] > aWanted[iPart];
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogError("IsConnectionVersionAtLeast", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The first row names the columns; every column is text.
+        /// </summary>
+        public DataTable ReadCsvFileIntoDataTable(string pPathToCsvFile)
+        {
+            try
+            {
+                var oRows = ParseCsv(File.ReadAllText(pPathToCsvFile));
+                var oTable = new DataTable();
+
+                foreach (var sName in oRows[0])
+                    oTable.Columns.Add(sName);
+
+                foreach (var oFields in oRows.Skip(1))
+                    oTable.Rows.Add(oFields.ToArray());
+
+                return oTable;
+            }
+            catch (Exception ex)
+            {
+                LogError("ReadCsvFileIntoDataTable", ex);
+                return null;
+            }
+        }
+
+        public void SaveDataTableAsCsvFile(DataTable pDataTable, string pTargetFileName)
+        {
+            try
+            {
+                var oCsv = new StringBuilder();
+                oCsv.Append(string.Join(",", pDataTable.Columns.Cast<DataColumn>().Select(c => CsvField(c.ColumnName)))).Append("\r\n");
+
+                foreach (DataRow oRow in pDataTable.Rows)
+                    oCsv.Append(string.Join(",", oRow.ItemArray.Select(o => CsvField(Convert.ToString(o))))).Append("\r\n");
+
+                File.WriteAllText(pTargetFileName, oCsv.ToString());
+            }
+            catch (Exception ex)
+            {
+                LogError("SaveDataTableAsCsvFile", ex);
+            }
+        }
+
+        /// <summary>
+        /// Appends pString to the file as one line.
+        /// </summary>
+        public void AppendToFile(string pPathToFile, string pString)
+        {
+            try
+            {
+                File.AppendAllText(pPathToFile, pString + Environment.NewLine);
+            }
+            catch (Exception ex)
+            {
+                LogError("AppendToFile", ex);
+            }
+        }
+
+        public void WriteToLog(string pString)
+        {
+            Logger.Log(pString, true, true, false, false, false, true, false);
+        }
+
+        /// <summary>
+        /// Adds a file for the silent run to zip into its email.
+        /// </summary>
+        public bool AddFileToEmailNotification(string pPathToFile)
+        {
+            if (!File.Exists(pPathToFile))
+            {
+                Logger.Log("(error) AddFileToEmailNotification: file not found:" + pPathToFile, true, true, false, false, false, true, false);
+                return false;
+            }
+
+            GlobalItems.AdditionalFilesToEmail.Add(pPathToFile);
+            return true;
+        }
+
+        public void StartTimer()
+        {
+            _Timer.Restart();
+        }
+
+        public long StopTimer()
+        {
+            _Timer.Stop();
+            return _Timer.ElapsedMilliseconds;
+        }
+
+        /// <summary>
+        /// Waits for OK in a message box; with popups suppressed (silent run) only logs the message.
+        /// </summary>
+        public void Pause(string pMessage = "")
+        {
+            Logger.Log("Script paused: " + pMessage, true, true, false, false, true, true, false);
+        }
+
+        /// <summary>
+        /// Stores the file on the server under a new name and returns that name ("" on failure). With
+        /// pConvertToPcmFirst a mu-law or A-law file is stored as 16-bit PCM.
+        /// </summary>
+        public string UploadWavFile(string pPathToWavFile, bool pConvertToPcmFirst)
+        {
+            try
+            {
+                var aData = pConvertToPcmFirst ? ConvertToPcm(pPathToWavFile) : File.ReadAllBytes(pPathToWavFile);
+                var sName = Guid.NewGuid() + ".wav";
+
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oCommand = NewCommand(oConnection, "INSERT INTO tbl_voicefile (streamfilename, filedata) VALUES ($1, $2)", new object[] { sName, aData }))
+                {
+                    oCommand.ExecuteNonQuery();
+                }
+                return sName;
+            }
+            catch (Exception ex)
+            {
+                LogError("UploadWavFile", ex);
+                return "";
+            }
+        }
+
+        public bool DownloadWavFile(string pLocalWavFilePath, string pConnectionFileName)
+        {
+            try
+            {
+                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oCommand = NewCommand(oConnection, "SELECT filedata FROM tbl_voicefile WHERE streamfilename = $1", new object[] { pConnectionFileName }))
+                {
+                    if (!(oCommand.ExecuteScalar() is byte[] aData))
+                        throw new FileNotFoundException("no voice file named " + pConnectionFileName);
+
+                    File.WriteAllBytes(pLocalWavFilePath, aData);
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                LogError("DownloadWavFile", ex);
+                return false;
+            }
+        }
+
+        #endregion
+
+
+        #region Private functions...
+
+        private static void LogError(string pCallName, Exception pException)
+        {
+            Logger.Log("(error) " + pCallName + ":" + pException.Message, true, true, false, false, false, true, false);
+        }
+
+        /// <summary>
+        /// A command with pValues as its $1..$n parameters. Text goes as type unknown, so the server
+        /// reads '5' as the integer a query compares it with.
+        /// </summary>
+        private static NpgsqlCommand NewCommand(NpgsqlConnection pConnection, string pSql, object[] pValues)
+        {
+            var oCommand = new NpgsqlCommand(pSql, pConnection);
+
+            foreach (var oValue in pValues ?? new object[0])
+            {
+                if (oValue is string)
+                    oCommand.Parameters.Add(new NpgsqlParameter { NpgsqlDbType = NpgsqlDbType.Unknown, Value = oValue });
+                else
+                    oCommand.Parameters.Add(new NpgsqlParameter { Value = oValue ?? DBNull.Value });
+            }
+            return oCommand;
+        }
+
+        private void AddProcParam(string pParamName, ProcDataType pDataType, object pValue)
+        {
+            NpgsqlDbType eType;
+
+            switch (pDataType)
+            {
+                case ProcDataType.BigInt: eType = NpgsqlDbType.Bigint; break;
+                case ProcDataType.Boolean: eType = NpgsqlDbType.Boolean; break;
+                case ProcDataType.Char: eType = NpgsqlDbType.Char; break;
+                case ProcDataType.Date: eType = NpgsqlDbType.Date; break;
+                case ProcDataType.DateTime: eType = NpgsqlDbType.Timestamp; break;
+                case ProcDataType.Integer: eType = NpgsqlDbType.Integer; break;
+                case ProcDataType.Byte:
+                case ProcDataType.SmallInt: eType = NpgsqlDbType.Smallint; break;
+                case ProcDataType.LVarChar:
+                case ProcDataType.Text: eType = NpgsqlDbType.Text; break;
+                default: eType = NpgsqlDbType.Varchar; break;
+            }
+            _ProcCommand.Parameters.Add(new NpgsqlParameter(pParamName, eType) { Value = pValue ?? DBNull.Value });
+        }
+
+        private static string CsvField(string pValue)
+        {
+            if (pValue.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return pValue;
+
+            return "\"" + pValue.Replace("\"", "\"\"") + "\"";
+        }
+
+        /// <summary>
+        /// Splits CSV text into rows of fields; a quoted field may hold commas, doubled quotes and line breaks.
+        /// </summary>
+        private static List<List<string>> ParseCsv(string pText)
+        {
+            var oRows = new List<List<string>>();
+            var oFields = new List<string>();
+            var oField = new StringBuilder();
+            var bQuoted = false;
+
+            for (var iPos = 0; iPos < pText.Length; iPos++)
+            {
+                var cChar = pText[iPos];
+
+                if (bQuoted)
+                {
+                    if (cChar != '"')
+                        oField.Append(cChar);
+                    else if (iPos + 1 < pText.Length && pText[iPos + 1] == '"')
+                        oField.Append(pText[++iPos]);
+                    else
+                        bQuoted = false;
+                }
+                else if (cChar == '"')
+                    bQuoted = true;
+                else if (cChar == ',')
+                {
+                    oFields.Add(oField.ToString());
+                    oField.Clear();
+                }
+                else if (cChar == '\n')
+                {
+                    oFields.Add(oField.ToString());
+                    oField.Clear();
+                    oRows.Add(oFields);
+                    oFields = new List<string>();
+                }
+                else if (cChar != '\r')
+                    oField.Append(cChar);
+            }
+
+            // A last line without a line break.
+            if (oField.Length > 0 || oFields.Count > 0)
+            {
+                oFields.Add(oField.ToString());
+                oRows.Add(oFields);
+            }
+            return oRows;
+        }
+
+        /// <summary>
+        /// A mu-law or A-law file decoded to 16-bit PCM; any other file as it is.
+        /// </summary>
+        private static byte[] ConvertToPcm(string pPathToWavFile)
+        {
+            using (var oReader = new WaveFileReader(pPathToWavFile))
+            {
+                var eEncoding = oReader.WaveFormat.Encoding;
+                if (eEncoding != WaveFormatEncoding.MuLaw && eEncoding != WaveFormatEncoding.ALaw)
+                    return File.ReadAllBytes(pPathToWavFile);
+
+                var aEncoded = new byte[oReader.Length];
+                var iCount = oReader.Read(aEncoded, 0, aEncoded.Length);
+                var aSamples = aEncoded.Take(iCount)
+                    .Select(b => eEncoding == WaveFormatEncoding.MuLaw ? MuLawDecoder.MuLawToLinearSample(b) : ALawDecoder.ALawToLinearSample(b))
+                    .ToArray();
+
+                // MemoryStream.ToArray still works after the writer has closed the stream.
+                var oPcm = new MemoryStream();
+                using (var oWriter = new WaveFileWriter(oPcm, new WaveFormat(oReader.WaveFormat.SampleRate, 16, oReader.WaveFormat.Channels)))
+                    oWriter.WriteSamples(aSamples, 0, aSamples.Length);
+
+                return oPcm.ToArray();
+            }
+        }
+
+        #endregion
+    }
+}
