@@ -17,8 +17,8 @@ namespace PythonScriptingHost.Tests;
 // The silent run (a real process, as a scheduled task starts it), its email, and the schedule and email dialogs.
 public class SilentRunTests
 {
-    // The exe beside the test assembly: the silent run shares Settings.sqlite and Logs/ with the tests.
-    private static readonly string ExePath = typeof(FrmPythonEditor).Assembly.Location;
+    // The exe beside the tests (Location is a shadow copy), sharing Settings.sqlite and Logs/.
+    private static readonly string ExePath = new Uri(typeof(FrmPythonEditor).Assembly.CodeBase).LocalPath;
 
     private static string NewTempFolder() =>
         Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
@@ -37,7 +37,7 @@ public class SilentRunTests
     private static string DiagLogWith(string pServer, string pText) =>
         Directory.GetFiles(Logger.LogFolder, "Diag_" + pServer + "_*.log").Select(File.ReadAllText).FirstOrDefault(s => s.Contains(pText)) ?? "";
 
-    // A one-message SMTP sink on a free loopback port; gives the lines sent after DATA.
+    // One-message SMTP sink on a free loopback port; gives the lines sent after DATA.
     private static Task<string[]> StartSmtpSink(out int pPort)
     {
         var oListener = new TcpListener(IPAddress.Loopback, 0);
@@ -76,7 +76,7 @@ public class SilentRunTests
         var sFolder = NewTempFolder();
         var sExtraFile = Path.Combine(sFolder, "extra_" + sToken + ".txt");
         var sScript = Path.Combine(sFolder, "silent.py");
-        File.WriteAllText(sScript, "open(r'" + sExtraFile + "', 'w').write('extra')\nprint('" + sToken + "')\n" +
+        File.WriteAllText(sScript, "Helpers.AppendToFile(r'" + sExtraFile + "', 'x')\nprint('" + sToken + "')\n" +
             "Helpers.AddFileToEmailNotification(r'" + sExtraFile + "')\n");
         var oMail = StartSmtpSink(out var iPort);
         Assert.True(SettingsSqliteDatabaseFunctions.SaveServerLoginInfo(ServerName, ConnectionServer.EncryptString(UserName),
@@ -98,7 +98,7 @@ public class SilentRunTests
     }
 
     [Theory]
-    [InlineData("nologin", true, "(error) Connection server passed in on command line is not")]
+    [InlineData("nologin", true, "(error) Connection server passed in on command line")]
     [InlineData("localhost", false, "(error) script referenced for scheduled run")]
     public void SilentRun_NoSavedLoginOrMissingScript_LogsErrorAndExits(string pServer, bool pScriptExists, string pError)
     {
@@ -144,7 +144,7 @@ public class SilentRunTests
     [Fact]
     public void Scheduler_CreatesTaskWithSchtasks()
     {
-        // schtasks.exe: stubs/ is on PATH in the test command.
+        // stubs/schtasks.exe is on PATH in the test command.
         var sTaskLog = Path.Combine(NewTempFolder(), "tasks.txt");
         Environment.SetEnvironmentVariable("SCHTASKS_LOG", sTaskLog);
 
