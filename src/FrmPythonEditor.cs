@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
@@ -1086,7 +1087,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 int iBlockStart = scintillaCode.Selection.Start;
                 var iBlockEnd = scintillaCode.Selection.Start + scintillaCode.Selection.Length;
 
-                foreach (Line oIteratedLine in scintillaCode.Lines)
+                // Bottom-up, so each edit leaves the start positions of the lines still to do unchanged.
+                foreach (Line oIteratedLine in scintillaCode.Lines.Reverse())
                 {
                     if (oIteratedLine.StartPosition >= iBlockStart && oIteratedLine.StartPosition <= iBlockEnd)
                     {
@@ -1120,7 +1122,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
                 // Unlike the single-line case there is no comment-style check here: the first '#'
                 // on each non-blank line is removed wherever it sits.
-                foreach (Line oIteratedLine in scintillaCode.Lines)
+                // Bottom-up, so each edit leaves the start positions of the lines still to do unchanged.
+                foreach (Line oIteratedLine in scintillaCode.Lines.Reverse())
                 {
                     if (oIteratedLine.StartPosition >= iBlockStart && oIteratedLine.StartPosition <= iBlockEnd)
                     {
@@ -1150,7 +1153,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 int iBlockStart = scintillaCode.Selection.Start;
                 var iBlockEnd = scintillaCode.Selection.Start + scintillaCode.Selection.Length;
 
-                foreach (Line oIteratedLine in scintillaCode.Lines)
+                // Bottom-up, so each edit leaves the start positions of the lines still to do unchanged.
+                foreach (Line oIteratedLine in scintillaCode.Lines.Reverse())
                 {
                     if (oIteratedLine.StartPosition >= iBlockStart && oIteratedLine.StartPosition <= iBlockEnd)
                     {
@@ -1184,7 +1188,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 int iBlockStart = scintillaCode.Selection.Start;
                 var iBlockEnd = scintillaCode.Selection.Start + scintillaCode.Selection.Length;
 
-                foreach (Line oIteratedLine in scintillaCode.Lines)
+                // Bottom-up, so each edit leaves the start positions of the lines still to do unchanged.
+                foreach (Line oIteratedLine in scintillaCode.Lines.Reverse())
                 {
                     if (oIteratedLine.StartPosition >= iBlockStart && oIteratedLine.StartPosition <= iBlockEnd)
                     {
