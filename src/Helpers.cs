@@ -36,82 +36,43 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
         public int GetCount(string pCountQuery, string[] pParameters)
         {
-            try
-            {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                using (var oCommand = NewCommand(oConnection, pCountQuery, pParameters))
-                {
-                    return Convert.ToInt32(oCommand.ExecuteScalar());
-                }
-            }
-            catch (Exception ex)
-            {
-                LogError("GetCount", ex);
-                return -1;
-            }
+            return Run("GetCount", -1, () => Query(NewCommand(pCountQuery, pParameters), oCommand => Convert.ToInt32(oCommand.ExecuteScalar())));
         }
 
+        /// <summary>
+        /// The first column of the first row as text; "" when there is none.
+        /// </summary>
         public string GetSingleValue(string pQueryString, params object[] pParams)
         {
-            try
-            {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                using (var oCommand = NewCommand(oConnection, pQueryString, pParams))
-                {
-                    return Convert.ToString(oCommand.ExecuteScalar());
-                }
-            }
-            catch (Exception ex)
-            {
-                LogError("GetSingleValue", ex);
-                return "";
-            }
+            return Run("GetSingleValue", "", () => Query(NewCommand(pQueryString, pParams), oCommand => Convert.ToString(oCommand.ExecuteScalar())));
         }
 
         public bool ExecuteQuery(string pQuery, string[] pParameters)
         {
-            try
+            return Run("ExecuteQuery", false, () => Query(NewCommand(pQuery, pParameters), oCommand =>
             {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                using (var oCommand = NewCommand(oConnection, pQuery, pParameters))
-                {
-                    oCommand.ExecuteNonQuery();
-                    return true;
-                }
-            }
-            catch (Exception ex)
-            {
-                LogError("ExecuteQuery", ex);
-                return false;
-            }
+                oCommand.ExecuteNonQuery();
+                return true;
+            }));
         }
 
         public DataTable CreateDataTable(string pSql, string[] pParameters)
         {
-            try
+            return Run("CreateDataTable", null, () => Query(NewCommand(pSql, pParameters), oCommand =>
             {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                using (var oAdapter = new NpgsqlDataAdapter(NewCommand(oConnection, pSql, pParameters)))
-                {
-                    // Fill, unlike DataTable.Load, leaves the columns writable for the script.
-                    var oTable = new DataTable();
-                    oAdapter.Fill(oTable);
-                    return oTable;
-                }
-            }
-            catch (Exception ex)
-            {
-                LogError("CreateDataTable", ex);
-                return null;
-            }
+                // Fill, unlike DataTable.Load, leaves the columns writable for the script.
+                var oTable = new DataTable();
+                new NpgsqlDataAdapter(oCommand).Fill(oTable);
+                return oTable;
+            }));
         }
 
         /// <summary>
-        /// Inserts every row into pTargetTableName, matching the table's columns by name, in one transaction.
+        /// Inserts every row into pTargetTableName by column name, all or none.
         /// </summary>
         public bool InsertDataTableIntoDatabase(DataTable pTable, string pTargetTableName)
         {
-            try
+            return Run("InsertDataTableIntoDatabase", false, () =>
             {
                 var aColumns = pTable.Columns.Cast<DataColumn>().ToArray();
                 var sSql = "INSERT INTO " + pTargetTableName + " (" +
@@ -123,18 +84,14 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 {
                     foreach (DataRow oRow in pTable.Rows)
                     {
-                        using (var oCommand = NewCommand(oConnection, sSql, oRow.ItemArray))
-                            oCommand.ExecuteNonQuery();
+                        var oCommand = NewCommand(sSql, oRow.ItemArray);
+                        oCommand.Connection = oConnection;
+                        oCommand.ExecuteNonQuery();
                     }
                     oTransaction.Commit();
                 }
                 return true;
-            }
-            catch (Exception ex)
-            {
-                LogError("InsertDataTableIntoDatabase", ex);
-                return false;
-            }
+            });
         }
 
         /// <summary>
@@ -145,30 +102,15 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             _ProcCommand = new NpgsqlCommand(pStoredProcName) { CommandType = CommandType.StoredProcedure };
         }
 
-        public void AddCommandParam(string pParamName, ProcDataType pDataType, string pValue)
-        {
-            AddProcParam(pParamName, pDataType, pValue);
-        }
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, string pValue) => AddProcParam(pParamName, pDataType, pValue);
 
-        public void AddCommandParam(string pParamName, ProcDataType pDataType, bool pValue)
-        {
-            AddProcParam(pParamName, pDataType, pValue);
-        }
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, bool pValue) => AddProcParam(pParamName, pDataType, pValue);
 
-        public void AddCommandParam(string pParamName, ProcDataType pDataType, DateTime pValue)
-        {
-            AddProcParam(pParamName, pDataType, pValue);
-        }
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, DateTime pValue) => AddProcParam(pParamName, pDataType, pValue);
 
-        public void AddCommandParam(string pParamName, ProcDataType pDataType, int pValue)
-        {
-            AddProcParam(pParamName, pDataType, pValue);
-        }
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, int pValue) => AddProcParam(pParamName, pDataType, pValue);
 
-        public void AddCommandParam(string pParamName, ProcDataType pDataType, long pValue)
-        {
-            AddProcParam(pParamName, pDataType, pValue);
-        }
+        public void AddCommandParam(string pParamName, ProcDataType pDataType, long pValue) => AddProcParam(pParamName, pDataType, pValue);
 
         /// <summary>
         /// Runs the procedure and returns pColumnName (the first column when empty) of the row it
@@ -176,49 +118,29 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         /// </summary>
         public string ExecuteProc(string pColumnName = "")
         {
-            try
+            return Run("ExecuteProc", "", () => Query(_ProcCommand, oCommand =>
             {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+                using (var oReader = oCommand.ExecuteReader())
                 {
-                    _ProcCommand.Connection = oConnection;
-                    using (var oReader = _ProcCommand.ExecuteReader())
-                    {
-                        if (!oReader.Read())
-                            return "";
+                    if (!oReader.Read())
+                        return "";
 
-                        return Convert.ToString(pColumnName.Length == 0 ? oReader[0] : oReader[pColumnName]);
-                    }
+                    return Convert.ToString(pColumnName.Length == 0 ? oReader[0] : oReader[pColumnName]);
                 }
-            }
-            catch (Exception ex)
-            {
-                LogError("ExecuteProc", ex);
-                return "";
-            }
+            }));
         }
 
         public void ExecuteProc_NoRet()
         {
-            try
-            {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                {
-                    _ProcCommand.Connection = oConnection;
-                    _ProcCommand.ExecuteNonQuery();
-                }
-            }
-            catch (Exception ex)
-            {
-                LogError("ExecuteProc_NoRet", ex);
-            }
+            Run("ExecuteProc_NoRet", 0, () => Query(_ProcCommand, oCommand => oCommand.ExecuteNonQuery()));
         }
 
         /// <summary>
-        /// Compares the server's version ("12.5.1.21900-3": major.minor.rev.build-es) with the one given.
+        /// Compares the server's version ("12.5.1.21900-3": major.minor.rev.build-es) part by part.
         /// </summary>
         public bool IsConnectionVersionAtLeast(int pMajor, int pMinor, int pRev, int pBuild, int pEs)
         {
-            try
+            return Run("IsConnectionVersionAtLeast", false, () =>
             {
                 var aServer = GlobalItems.CurrentConnectionServer.UnityVersionString.Split('.', '-').Select(int.Parse).ToArray();
                 var aWanted = new[] { pMajor, pMinor, pRev, pBuild, pEs };
@@ -229,12 +151,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                         return aServer[iPart] > aWanted[iPart];
                 }
                 return true;
-            }
-            catch (Exception ex)
-            {
-                LogError("IsConnectionVersionAtLeast", ex);
-                return false;
-            }
+            });
         }
 
         /// <summary>
@@ -242,7 +159,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         /// </summary>
         public DataTable ReadCsvFileIntoDataTable(string pPathToCsvFile)
         {
-            try
+            return Run("ReadCsvFileIntoDataTable", null, () =>
             {
                 var oRows = ParseCsv(File.ReadAllText(pPathToCsvFile));
                 var oTable = new DataTable();
@@ -254,17 +171,12 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                     oTable.Rows.Add(oFields.ToArray());
 
                 return oTable;
-            }
-            catch (Exception ex)
-            {
-                LogError("ReadCsvFileIntoDataTable", ex);
-                return null;
-            }
+            });
         }
 
         public void SaveDataTableAsCsvFile(DataTable pDataTable, string pTargetFileName)
         {
-            try
+            Run("SaveDataTableAsCsvFile", false, () =>
             {
                 var oCsv = new StringBuilder();
                 oCsv.Append(string.Join(",", pDataTable.Columns.Cast<DataColumn>().Select(c => CsvField(c.ColumnName)))).Append("\r\n");
@@ -273,11 +185,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                     oCsv.Append(string.Join(",", oRow.ItemArray.Select(o => CsvField(Convert.ToString(o))))).Append("\r\n");
 
                 File.WriteAllText(pTargetFileName, oCsv.ToString());
-            }
-            catch (Exception ex)
-            {
-                LogError("SaveDataTableAsCsvFile", ex);
-            }
+                return true;
+            });
         }
 
         /// <summary>
@@ -285,14 +194,11 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         /// </summary>
         public void AppendToFile(string pPathToFile, string pString)
         {
-            try
+            Run("AppendToFile", false, () =>
             {
                 File.AppendAllText(pPathToFile, pString + Environment.NewLine);
-            }
-            catch (Exception ex)
-            {
-                LogError("AppendToFile", ex);
-            }
+                return true;
+            });
         }
 
         public void WriteToLog(string pString)
@@ -305,14 +211,14 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         /// </summary>
         public bool AddFileToEmailNotification(string pPathToFile)
         {
-            if (!File.Exists(pPathToFile))
+            return Run("AddFileToEmailNotification", false, () =>
             {
-                Logger.Log("(error) AddFileToEmailNotification: file not found:" + pPathToFile, true, true, false, false, false, true, false);
-                return false;
-            }
+                if (!File.Exists(pPathToFile))
+                    throw new FileNotFoundException("file not found:" + pPathToFile);
 
-            GlobalItems.AdditionalFilesToEmail.Add(pPathToFile);
-            return true;
+                GlobalItems.AdditionalFilesToEmail.Add(pPathToFile);
+                return true;
+            });
         }
 
         public void StartTimer()
@@ -335,49 +241,34 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         }
 
         /// <summary>
-        /// Stores the file on the server under a new name and returns that name ("" on failure). With
-        /// pConvertToPcmFirst a mu-law or A-law file is stored as 16-bit PCM.
+        /// Stores the file on the server under a new name and returns that name. With pConvertToPcmFirst
+        /// a mu-law or A-law file is stored as 16-bit PCM.
         /// </summary>
         public string UploadWavFile(string pPathToWavFile, bool pConvertToPcmFirst)
         {
-            try
+            return Run("UploadWavFile", "", () =>
             {
                 var aData = pConvertToPcmFirst ? ConvertToPcm(pPathToWavFile) : File.ReadAllBytes(pPathToWavFile);
                 var sName = Guid.NewGuid() + ".wav";
 
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                using (var oCommand = NewCommand(oConnection, "INSERT INTO tbl_voicefile (streamfilename, filedata) VALUES ($1, $2)", new object[] { sName, aData }))
-                {
-                    oCommand.ExecuteNonQuery();
-                }
+                Query(NewCommand("INSERT INTO tbl_voicefile (streamfilename, filedata) VALUES ($1, $2)", new object[] { sName, aData }),
+                    oCommand => oCommand.ExecuteNonQuery());
                 return sName;
-            }
-            catch (Exception ex)
-            {
-                LogError("UploadWavFile", ex);
-                return "";
-            }
+            });
         }
 
         public bool DownloadWavFile(string pLocalWavFilePath, string pConnectionFileName)
         {
-            try
+            return Run("DownloadWavFile", false, () =>
             {
-                using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
-                using (var oCommand = NewCommand(oConnection, "SELECT filedata FROM tbl_voicefile WHERE streamfilename = $1", new object[] { pConnectionFileName }))
-                {
-                    if (!(oCommand.ExecuteScalar() is byte[] aData))
-                        throw new FileNotFoundException("no voice file named " + pConnectionFileName);
+                var aData = Query(NewCommand("SELECT filedata FROM tbl_voicefile WHERE streamfilename = $1", new object[] { pConnectionFileName }),
+                    oCommand => oCommand.ExecuteScalar() as byte[]);
+                if (aData == null)
+                    throw new FileNotFoundException("no voice file named " + pConnectionFileName);
 
-                    File.WriteAllBytes(pLocalWavFilePath, aData);
-                    return true;
-                }
-            }
-            catch (Exception ex)
-            {
-                LogError("DownloadWavFile", ex);
-                return false;
-            }
+                File.WriteAllBytes(pLocalWavFilePath, aData);
+                return true;
+            });
         }
 
         #endregion
@@ -385,18 +276,41 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
         #region Private functions...
 
-        private static void LogError(string pCallName, Exception pException)
+        /// <summary>
+        /// Runs one call; on an exception logs it and returns pFailValue.
+        /// </summary>
+        private static T Run<T>(string pCallName, T pFailValue, Func<T> pCall)
         {
-            Logger.Log("(error) " + pCallName + ":" + pException.Message, true, true, false, false, false, true, false);
+            try
+            {
+                return pCall();
+            }
+            catch (Exception ex)
+            {
+                Logger.Log("(error) " + pCallName + ":" + ex.Message, true, true, false, false, false, true, false);
+                return pFailValue;
+            }
         }
 
         /// <summary>
-        /// A command with pValues as its $1..$n parameters. Text goes as type unknown, so the server
-        /// reads '5' as the integer a query compares it with.
+        /// Runs pCommand on a new connection to the active database.
         /// </summary>
-        private static NpgsqlCommand NewCommand(NpgsqlConnection pConnection, string pSql, object[] pValues)
+        private static T Query<T>(NpgsqlCommand pCommand, Func<NpgsqlCommand, T> pRun)
         {
-            var oCommand = new NpgsqlCommand(pSql, pConnection);
+            using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
+            {
+                pCommand.Connection = oConnection;
+                return pRun(pCommand);
+            }
+        }
+
+        /// <summary>
+        /// pValues become $1..$n. Text goes as type unknown, so the server reads '5' as the integer a
+        /// query compares it with.
+        /// </summary>
+        private static NpgsqlCommand NewCommand(string pSql, object[] pValues)
+        {
+            var oCommand = new NpgsqlCommand(pSql);
 
             foreach (var oValue in pValues ?? new object[0])
             {
@@ -447,6 +361,10 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             var oField = new StringBuilder();
             var bQuoted = false;
 
+            // A last line without a line break ends like the others.
+            if (!pText.EndsWith("\n"))
+                pText += "\n";
+
             for (var iPos = 0; iPos < pText.Length; iPos++)
             {
                 var cChar = pText[iPos];
@@ -462,27 +380,18 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 }
                 else if (cChar == '"')
                     bQuoted = true;
-                else if (cChar == ',')
+                else if (cChar == ',' || cChar == '\n')
                 {
                     oFields.Add(oField.ToString());
                     oField.Clear();
-                }
-                else if (cChar == '\n')
-                {
-                    oFields.Add(oField.ToString());
-                    oField.Clear();
-                    oRows.Add(oFields);
-                    oFields = new List<string>();
+                    if (cChar == '\n')
+                    {
+                        oRows.Add(oFields);
+                        oFields = new List<string>();
+                    }
                 }
                 else if (cChar != '\r')
                     oField.Append(cChar);
-            }
-
-            // A last line without a line break.
-            if (oField.Length > 0 || oFields.Count > 0)
-            {
-                oFields.Add(oField.ToString());
-                oRows.Add(oFields);
             }
             return oRows;
         }
