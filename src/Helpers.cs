@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using Calranex.Utility;
 using NAudio.Codecs;
 using NAudio.Wave;
@@ -20,6 +21,13 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
     public class Helpers
     {
         #region Class variables...
+
+        // The PostgreSQL type of each ProcDataType, in the enum's order (BigInt, Boolean, Byte, Char, ...).
+        private static readonly NpgsqlDbType[] ProcTypes =
+        {
+            NpgsqlDbType.Bigint, NpgsqlDbType.Boolean, NpgsqlDbType.Smallint, NpgsqlDbType.Char, NpgsqlDbType.Date, NpgsqlDbType.Timestamp,
+            NpgsqlDbType.Integer, NpgsqlDbType.Text, NpgsqlDbType.Varchar, NpgsqlDbType.Smallint, NpgsqlDbType.Text, NpgsqlDbType.Varchar
+        };
 
         private NpgsqlCommand _ProcCommand;
         private readonly Stopwatch _Timer = new Stopwatch();
@@ -233,11 +241,18 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         }
 
         /// <summary>
-        /// Waits for OK in a message box; with popups suppressed (silent run) only logs the message.
+        /// Waits for OK in a message box, shown on the editor's thread; with popups suppressed
+        /// (silent run) only logs the message.
         /// </summary>
         public void Pause(string pMessage = "")
         {
-            Logger.Log("Script paused: " + pMessage, true, true, false, false, true, true, false);
+            Action oShow = () => Logger.Log("Script paused: " + pMessage, true, true, false, false, true, true, false);
+            var oForm = Application.OpenForms.Cast<Form>().FirstOrDefault();
+
+            if (oForm != null && oForm.InvokeRequired)
+                oForm.Invoke(oShow);
+            else
+                oShow();
         }
 
         /// <summary>
@@ -324,23 +339,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
         private void AddProcParam(string pParamName, ProcDataType pDataType, object pValue)
         {
-            NpgsqlDbType eType;
-
-            switch (pDataType)
-            {
-                case ProcDataType.BigInt: eType = NpgsqlDbType.Bigint; break;
-                case ProcDataType.Boolean: eType = NpgsqlDbType.Boolean; break;
-                case ProcDataType.Char: eType = NpgsqlDbType.Char; break;
-                case ProcDataType.Date: eType = NpgsqlDbType.Date; break;
-                case ProcDataType.DateTime: eType = NpgsqlDbType.Timestamp; break;
-                case ProcDataType.Integer: eType = NpgsqlDbType.Integer; break;
-                case ProcDataType.Byte:
-                case ProcDataType.SmallInt: eType = NpgsqlDbType.Smallint; break;
-                case ProcDataType.LVarChar:
-                case ProcDataType.Text: eType = NpgsqlDbType.Text; break;
-                default: eType = NpgsqlDbType.Varchar; break;
-            }
-            _ProcCommand.Parameters.Add(new NpgsqlParameter(pParamName, eType) { Value = pValue ?? DBNull.Value });
+            _ProcCommand.Parameters.Add(new NpgsqlParameter(pParamName, ProcTypes[(int)pDataType]) { Value = pValue ?? DBNull.Value });
         }
 
         private static string CsvField(string pValue)
