@@ -60,6 +60,7 @@ print(sId != '' and sId == Helpers.GetSingleValue('SELECT objectid FROM vw_user 
 print(Helpers.GetCount('SELECT count(*) FROM vw_user WHERE alias LIKE $1', ('pyt%',)))
 print(Helpers.IsConnectionVersionAtLeast(12, 5, 1, 21900, 3), Helpers.IsConnectionVersionAtLeast(12, 5, 2, 0, 0))
 print(Helpers.GetCount('SELECT nope', ()), Helpers.ExecuteQuery('DELETE FROM nope', ()))
+Helpers.ExecuteQuery(""DELETE FROM vw_user WHERE alias LIKE 'pyt%'"", ())
 ");
 
             Assert.Equal("1\nJones\n2\nTrue\nTrue\n3\nTrue False\n-1 False\n", sOutput);
@@ -88,7 +89,7 @@ print(Helpers.StopTimer() >= 200)
             Assert.Equal("1 a,b say \"hi\"\nTrue False\nTrue\n", sOutput);
             Assert.Contains("\"a,b\",\"say \"\"hi\"\"\"", File.ReadAllText(Path.Combine(_Folder, "t.csv")));
             Assert.Equal(new[] { "one", "two" }, File.ReadAllLines(Path.Combine(_Folder, "a.txt")));
-            Assert.Contains(_Folder + "/t.csv", GlobalItems.AdditionalFilesToEmail);
+            Assert.True(GlobalItems.AdditionalFilesToEmail.Remove(_Folder + "/t.csv"));
             Assert.DoesNotContain(_Folder + "/none.csv", GlobalItems.AdditionalFilesToEmail);
         }
 
@@ -104,6 +105,7 @@ print(Helpers.StopTimer() >= 200)
             var sOutput = RunScript(@"
 n = Helpers.UploadWavFile(d + '/in.wav', True)
 print(n.endswith('.wav'), Helpers.DownloadWavFile(d + '/out.wav', n), Helpers.DownloadWavFile(d + '/no.wav', 'none.wav'))
+Helpers.ExecuteQuery('DELETE FROM tbl_voicefile WHERE streamfilename = $1', (n,))
 ");
 
             Assert.Equal("True True False\n", sOutput);
