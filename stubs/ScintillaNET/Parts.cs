@@ -263,10 +263,14 @@ namespace ScintillaNET
     }
 
     // A list at the caret: Enter or double-click inserts the word, Escape closes.
+    // The list opens at the caret while the editor keeps the keys: typing narrows the choice, Enter or
+    // Tab (or a double-click) puts the chosen word in place of what was typed, Escape or any other
+    // character closes it.
     public class AutoComplete
     {
         private readonly Scintilla _Owner;
         private ListBox _lstWords;
+        private int _iStartPos;
 
         internal AutoComplete(Scintilla pOwner) { _Owner = pOwner; }
 
@@ -274,23 +278,20 @@ namespace ScintillaNET
         public string ListString { get; set; }
         public int MaxHeight { get; set; } = 8;
 
+        internal bool IsActive => _lstWords != null && _lstWords.Visible;
+
         public void Show(string pList)
         {
             if (_lstWords == null)
             {
                 _lstWords = new ListBox { Width = 260 };
                 _lstWords.DoubleClick += (s, e) => Close(true);
-                _lstWords.KeyDown += (s, e) =>
-                {
-                    e.Handled = e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape;
-                    if (e.Handled)
-                        Close(e.KeyCode == Keys.Enter);
-                };
-                _lstWords.LostFocus += (s, e) => _lstWords.Hide();
+                _lstWords.KeyDown += (s, e) => e.Handled = HandleKey(e.KeyCode);
                 _Owner.Controls.Add(_lstWords);
             }
 
             ListString = pList;
+            _iStartPos = _Owner.CurrentPos;
             _lstWords.Items.Clear();
             _lstWords.Items.AddRange(pList.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
             _lstWords.Height = _lstWords.ItemHeight * Math.Min(_lstWords.Items.Count, MaxHeight) + 4;
@@ -298,14 +299,46 @@ namespace ScintillaNET
             _lstWords.SelectedIndex = 0;
             _lstWords.Show();
             _lstWords.BringToFront();
-            _lstWords.Focus();
+        }
+
+        // Keys pressed while the list is open; true when the list used the key.
+        internal bool HandleKey(Keys pKey)
+        {
+            if (pKey == Keys.Enter || pKey == Keys.Tab || pKey == Keys.Escape)
+                Close(pKey != Keys.Escape);
+            else if (pKey == Keys.Down || pKey == Keys.Up)
+                _lstWords.SelectedIndex = Math.Max(0, Math.Min(_lstWords.Items.Count - 1, _lstWords.SelectedIndex + (pKey == Keys.Down ? 1 : -1)));
+            else
+                return false;
+
+            return true;
+        }
+
+        // After a typed character: selects the first word starting with what was typed since Show.
+        internal void Typed(char pChar)
+        {
+            string sTyped = _Owner.CurrentPos > _iStartPos ? _Owner.Text.Substring(_iStartPos, _Owner.CurrentPos - _iStartPos) : "";
+            if (!Scintilla.IsWordChar(pChar))
+            {
+                _lstWords.Hide();
+                return;
+            }
+
+            for (int i = 0; i < _lstWords.Items.Count; i++)
+            {
+                if (((string)_lstWords.Items[i]).StartsWith(sTyped, IsCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase))
+                {
+                    _lstWords.SelectedIndex = i;
+                    return;
+                }
+            }
         }
 
         private void Close(bool pInsert)
         {
             int iPos = _Owner.CurrentPos;
-            if (pInsert && _lstWords.SelectedItem != null)
-                _Owner.CurrentPos = iPos + _Owner.Edit(iPos, 0, (string)_lstWords.SelectedItem);
+            if (pInsert && _lstWords.SelectedItem != null && iPos >= _iStartPos)
+                _Owner.CurrentPos = _iStartPos + _Owner.Edit(_iStartPos, iPos - _iStartPos, (string)_lstWords.SelectedItem);
 
             _lstWords.Hide();
             _Owner.Box.Focus();

@@ -221,7 +221,7 @@ namespace ScintillaNET
 
         #region Private functions...
 
-        private static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_';
+        internal static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_';
 
         private void Change(int pStart, int pLength, string pText, Stack<Snapshot> pHistory, bool pApply, int pCaret)
         {
@@ -282,12 +282,21 @@ namespace ScintillaNET
             e.Handled = true;
             int iStart = Box.SelectionStart;
             CurrentPos = iStart + Edit(iStart, Selection.Length, c == '\t' ? new string(' ', Indentation.TabWidth) : c.ToString());
+            if (AutoComplete.IsActive)
+                AutoComplete.Typed(c);
             CharAdded?.Invoke(this, new CharAddedEventArgs(c));
         }
 
-        // Ctrl+Z, Ctrl+Y and Ctrl+V go through the control's own history.
+        // An open autocomplete list takes its keys first; Ctrl+Z, Ctrl+Y and Ctrl+V go through the
+        // control's own history.
         private void Box_KeyDown(object sender, KeyEventArgs e)
         {
+            if (AutoComplete.IsActive && AutoComplete.HandleKey(e.KeyCode))
+            {
+                e.Handled = e.SuppressKeyPress = true;
+                return;
+            }
+
             e.Handled = e.Control && (e.KeyCode == Keys.Z || e.KeyCode == Keys.Y || e.KeyCode == Keys.V);
             if (e.Handled && e.KeyCode == Keys.V)
                 CurrentPos = Box.SelectionStart + Edit(Box.SelectionStart, Selection.Length, Clipboard.GetText());
