@@ -60,8 +60,7 @@ namespace PythonScriptingHost.Tests
         public void UndoRedoKeysAndClipboard()
         {
             Type("x");
-            _frmEditor.GetType().GetMethod("FrmPythonEditor_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(_frmEditor, new object[] { _frmEditor, new KeyEventArgs(Keys.Control | Keys.Z) });
+            Call("FrmPythonEditor_KeyUp", _frmEditor, new KeyEventArgs(Keys.Control | Keys.Z));
             Assert.Equal("a = 1\nb = 2\nc = 3\n", _Scintilla.Text);
             Click("ToolStripButtonRedo_Click");
             Assert.Equal("xa = 1\nb = 2\nc = 3\n", _Scintilla.Text);
