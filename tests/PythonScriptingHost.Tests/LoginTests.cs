@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Calranex.Unity.Connection.PythonScriptingHost;
@@ -13,7 +14,10 @@ namespace PythonScriptingHost.Tests
         public void StartLogsInThroughTheDialogAndShowsTheServer()
         {
             Logger.SuppressPopups = false;
-            GlobalItems.CliArguments = "";
+            // Started with a script path, as "mono ...exe script.py" gives it.
+            var sScriptPath = Path.Combine(Path.GetTempPath(), "StartTest.py");
+            File.WriteAllText(sScriptPath, "print('started')\n");
+            GlobalItems.CliArguments = sScriptPath + ",";
             GlobalItems.CurrentConnectionServer = new ConnectionServer();
 
             // The login dialog is modal: fill it in and press OK once it is up.
@@ -36,6 +40,7 @@ namespace PythonScriptingHost.Tests
 
                 Assert.Equal(TestSupport.ServerName, TestSupport.GetPrivate<ToolStripStatusLabel>(frmEditor, "toolStripStatusLabelServerName").Text);
                 Assert.Equal("12.5.1.21900-3", TestSupport.GetPrivate<ToolStripStatusLabel>(frmEditor, "toolStripStatusLabelServerVersion").Text);
+                Assert.Equal("print('started')\n", TestSupport.GetPrivate<ScintillaNET.Scintilla>(frmEditor, "scintillaCode").Text);
 
                 // Closing the editor ends the process, so the test only hides it.
                 frmEditor.Hide();
