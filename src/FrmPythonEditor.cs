@@ -150,7 +150,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
             //Parse out the path of the script to run and load it...
             iStart = GlobalItems.CliArguments.IndexOf("/Script=[");
-            iEnd = GlobalItems.CliArguments.IndexOf(']', iStart);
+            // A missing marker gives no ']' either, so the check below rejects it.
+            iEnd = iStart < 0 ? -1 : GlobalItems.CliArguments.IndexOf(']', iStart);
             // "/Script=[" is also 9 characters; the path runs up to the first ']' after the
             // marker.
             iStart += 9;
@@ -401,7 +402,9 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                     }
                 case Keys.F5://F5 run script
                     {
-                        ToolStripButtonExecute_Click(this, e);
+                        // Like the toolbar button, which is disabled while a script runs.
+                        if (toolStripButtonExecute.Enabled)
+                            ToolStripButtonExecute_Click(this, e);
                         break;
                     }
                 case Keys.Z: //CTRL+Z undo

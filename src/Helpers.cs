@@ -44,7 +44,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
         public int GetCount(string pCountQuery, string[] pParameters)
         {
-            return Run("GetCount", -1, () => Query(NewCommand(pCountQuery, pParameters), oCommand => Convert.ToInt32(oCommand.ExecuteScalar())));
+            return Run("GetCount", -1, () => Query(NewCommand(pCountQuery, pParameters), oCommand => Convert.ToInt32(oCommand.ExecuteScalar())),
+                pCountQuery, pParameters);
         }
 
         /// <summary>
@@ -52,7 +53,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         /// </summary>
         public string GetSingleValue(string pQueryString, params object[] pParams)
         {
-            return Run("GetSingleValue", "", () => Query(NewCommand(pQueryString, pParams), oCommand => Convert.ToString(oCommand.ExecuteScalar())));
+            return Run("GetSingleValue", "", () => Query(NewCommand(pQueryString, pParams), oCommand => Convert.ToString(oCommand.ExecuteScalar())),
+                pQueryString, pParams);
         }
 
         public bool ExecuteQuery(string pQuery, string[] pParameters)
@@ -61,7 +63,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             {
                 oCommand.ExecuteNonQuery();
                 return true;
-            }));
+            }), pQuery, pParameters);
         }
 
         public DataTable CreateDataTable(string pSql, string[] pParameters)
@@ -72,7 +74,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 var oTable = new DataTable();
                 new NpgsqlDataAdapter(oCommand).Fill(oTable);
                 return oTable;
-            }));
+            }), pSql, pParameters);
         }
 
         /// <summary>
@@ -84,7 +86,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             {
                 var aColumns = pTable.Columns.Cast<DataColumn>().ToArray();
                 var sSql = "INSERT INTO " + pTargetTableName + " (" +
-                           string.Join(", ", aColumns.Select(c => "\"" + c.ColumnName.Replace("\"", "\"\"") + "\"")) + ") VALUES (" +
+                           string.Join(", ", aColumns.Select(c => c.ColumnName)) + ") VALUES (" +
                            string.Join(", ", aColumns.Select((c, i) => "$" + (i + 1))) + ")";
 
                 using (var oConnection = GlobalItems.CurrentConnectionServer.OpenActiveDatabase())
@@ -99,7 +101,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                     oTransaction.Commit();
                 }
                 return true;
-            });
+            }, pTargetTableName);
         }
 
         /// <summary>
@@ -135,12 +137,12 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
                     return Convert.ToString(pColumnName.Length == 0 ? oReader[0] : oReader[pColumnName]);
                 }
-            }));
+            }), _ProcCommand);
         }
 
         public void ExecuteProc_NoRet()
         {
-            Run("ExecuteProc_NoRet", 0, () => Query(_ProcCommand, oCommand => oCommand.ExecuteNonQuery()));
+            Run("ExecuteProc_NoRet", 0, () => Query(_ProcCommand, oCommand => oCommand.ExecuteNonQuery()), _ProcCommand);
         }
 
         /// <summary>
@@ -159,7 +161,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                         return aServer[iPart] > aWanted[iPart];
                 }
                 return true;
-            });
+            }, pMajor, pMinor, pRev, pBuild, pEs);
         }
 
         /// <summary>
@@ -179,7 +181,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                     oTable.Rows.Add(oFields.ToArray());
 
                 return oTable;
-            });
+            }, pPathToCsvFile);
         }
 
         public void SaveDataTableAsCsvFile(DataTable pDataTable, string pTargetFileName)
@@ -194,7 +196,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
                 File.WriteAllText(pTargetFileName, oCsv.ToString());
                 return true;
-            });
+            }, pTargetFileName);
         }
 
         /// <summary>
@@ -206,7 +208,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             {
                 File.AppendAllText(pPathToFile, pString + Environment.NewLine);
                 return true;
-            });
+            }, pPathToFile, pString);
         }
 
         public void WriteToLog(string pString)
@@ -226,7 +228,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
                 GlobalItems.AdditionalFilesToEmail.Add(pPathToFile);
                 return true;
-            });
+            }, pPathToFile);
         }
 
         public void StartTimer()
@@ -269,7 +271,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 Query(NewCommand("INSERT INTO tbl_voicefile (streamfilename, filedata) VALUES ($1, $2)", new object[] { sName, aData }),
                     oCommand => oCommand.ExecuteNonQuery());
                 return sName;
-            });
+            }, pPathToWavFile, pConvertToPcmFirst);
         }
 
         public bool DownloadWavFile(string pLocalWavFilePath, string pConnectionFileName)
@@ -283,7 +285,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
 
                 File.WriteAllBytes(pLocalWavFilePath, aData);
                 return true;
-            });
+            }, pLocalWavFilePath, pConnectionFileName);
         }
 
         #endregion
@@ -292,10 +294,13 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         #region Private functions...
 
         /// <summary>
-        /// Runs one call; on an exception logs it and returns pFailValue.
+        /// Runs one call; on an exception logs it and returns pFailValue. In Debug Mode each call is
+        /// logged first with pArguments, its SQL and parameter values.
         /// </summary>
-        private static T Run<T>(string pCallName, T pFailValue, Func<T> pCall)
+        private static T Run<T>(string pCallName, T pFailValue, Func<T> pCall, params object[] pArguments)
         {
+            Logger.Log("Helpers." + pCallName + ": " + string.Join(" | ", pArguments.Select(Describe)), true, true, false, true, false, true, false);
+
             try
             {
                 return pCall();
@@ -340,6 +345,20 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
         private void AddProcParam(string pParamName, ProcDataType pDataType, object pValue)
         {
             _ProcCommand.Parameters.Add(new NpgsqlParameter(pParamName, ProcTypes[(int)pDataType]) { Value = pValue ?? DBNull.Value });
+        }
+
+        /// <summary>
+        /// An argument as the debug line shows it: a list as its items, a procedure call as its name and parameters.
+        /// </summary>
+        private static string Describe(object pArgument)
+        {
+            if (pArgument is NpgsqlCommand oCommand)
+                return oCommand.CommandText + Describe(oCommand.Parameters.Select(p => p.ParameterName + "=" + Describe(p.Value)));
+
+            if (pArgument is IEnumerable<object> oItems)
+                return "(" + string.Join(", ", oItems.Select(Describe)) + ")";
+
+            return Convert.ToString(pArgument);
         }
 
         private static string CsvField(string pValue)

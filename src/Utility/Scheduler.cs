@@ -32,7 +32,7 @@ namespace Calranex.Utility
 
         /// <summary>
         /// Shows the dialog when pShowDialog (otherwise the dialog's defaults are used) and creates a task
-        /// running "pExecutablePath pArguments". True when schtasks succeeds; false when it fails or the
+        /// running pExecutablePath, quoted, with pArguments. True when schtasks succeeds; false when it fails or the
         /// dialog is cancelled.
         /// </summary>
         public bool ScheduleNewTask(string pExecutablePath, string pArguments, string pDescription, bool pShowDialog)
@@ -42,7 +42,7 @@ namespace Calranex.Utility
             if (pShowDialog && ShowDialog() != DialogResult.OK)
                 return false;
 
-            var sArguments = "/Create /TN \"" + _TaskName + "\" /TR \"" + pExecutablePath + " " + pArguments + "\" /SC " +
+            var sArguments = "/Create /TN \"" + _TaskName + "\" /TR \"\\\"" + pExecutablePath + "\\\" " + pArguments + "\" /SC " +
                 (radioWeekly.Checked ? "WEEKLY" : "DAILY") + " /ST " + dateTimeStart.Value.ToString("HH:mm");
 
             Logger.Log("Scheduling task: schtasks.exe " + sArguments, true, true, false, false, false, true, false);

@@ -23,10 +23,10 @@ public class SilentRunTests
     private static string NewTempFolder() =>
         Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 
-    // Runs the exe as a scheduled task does; it must end by itself.
+    // Runs the exe as a scheduled task does; it must end by itself. A null pScriptPath leaves out /Script.
     private static void RunSilent(string pServer, string pScriptPath)
     {
-        var oInfo = new ProcessStartInfo("mono", "\"" + ExePath + "\" \"/Silent=[" + pServer + "]\" \"/Script=[" + pScriptPath + "]\"")
+        var oInfo = new ProcessStartInfo("mono", "\"" + ExePath + "\" \"/Silent=[" + pServer + "]\"" + (pScriptPath == null ? "" : " \"/Script=[" + pScriptPath + "]\""))
             { UseShellExecute = false };
         oInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
         using (var oProcess = Process.Start(oInfo))
@@ -100,15 +100,16 @@ public class SilentRunTests
     [Theory]
     [InlineData("nologin", true, "(error) Connection server passed in on command line")]
     [InlineData("localhost", false, "(error) script referenced for scheduled run")]
-    public void SilentRun_NoSavedLoginOrMissingScript_LogsErrorAndExits(string pServer, bool pScriptExists, string pError)
+    [InlineData("noscript", null, "(error) parsing command line out looking for script")]
+    public void SilentRun_NoSavedLoginOrMissingScript_LogsErrorAndExits(string pServer, bool? pScriptExists, string pError)
     {
-        var sScript = Path.Combine(NewTempFolder(), "script.py");
-        if (pScriptExists)
+        var sScript = pScriptExists == null ? null : Path.Combine(NewTempFolder(), "script.py");
+        if (pScriptExists == true)
             File.WriteAllText(sScript, "print('never runs')\n");
 
         RunSilent(pServer, sScript);
 
-        Assert.Contains(pError, DiagLogWith(pServer, sScript));
+        Assert.Contains(pError, DiagLogWith(pServer, sScript ?? pError));
     }
 
     [Fact]
@@ -155,7 +156,7 @@ public class SilentRunTests
             Assert.True(oScheduler.ScheduleNewTask("/usr/bin/mono", "/Silent=[localhost] /Script=[/tmp/a.py]", "test", false));
         }
 
-        Assert.Equal("name=PythonScriptingHost Scheduled Script localhost | command=/usr/bin/mono /Silent=[localhost] /Script=[/tmp/a.py] | " +
+        Assert.Equal("name=PythonScriptingHost Scheduled Script localhost | command=\"/usr/bin/mono\" /Silent=[localhost] /Script=[/tmp/a.py] | " +
             "schedule=WEEKLY | start=06:45", File.ReadAllText(sTaskLog).Trim());
     }
 }
