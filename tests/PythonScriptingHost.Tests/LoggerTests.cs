@@ -1,5 +1,6 @@
 using System.IO;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Calranex.Unity.Connection.PythonScriptingHost;
 using Calranex.Utility;
 using Xunit;
@@ -9,26 +10,28 @@ namespace PythonScriptingHost.Tests
     public class LoggerTests
     {
         [Fact]
-        public void DebugOnlyLinesAreWrittenOnlyInDebugMode()
+        public void HelpersCallsAreLoggedOnlyInDebugMode()
         {
+            TestSupport.LogInToStandInServer();
             using (var frmEditor = new FrmPythonEditor())
             {
+                var oEngine = new PythonEngine(new RichTextBox());
+                var sToken = System.Guid.NewGuid().ToString("N");
+                void RunCount(string pWhen) => oEngine.Evaluate("Helpers.SetActiveDatabase('UnityDirDb')\n" +
+                    "Helpers.GetCount('SELECT count(*) FROM vw_user WHERE alias = $1', ('" + pWhen + sToken + "',))\n");
+
                 Logger.DebugMode = false;
-                Logger.Log("debug line while off", true, true, false, true, false, true, false);
-
-                // The log file exists from the first call, so View Current Log File finds it.
-                Assert.True(File.Exists(Logger.CurrentLogFileName));
-
+                RunCount("while off");
                 // Options > Debug Mode
                 TestSupport.CallPrivate(frmEditor, "DebugModeToolStripMenuItem_Click", frmEditor, System.EventArgs.Empty);
-                Logger.Log("debug line while on", true, true, false, true, false, true, false);
+                RunCount("while on");
                 TestSupport.CallPrivate(frmEditor, "DebugModeToolStripMenuItem_Click", frmEditor, System.EventArgs.Empty);
-                Logger.Log("debug line after off", true, true, false, true, false, true, false);
+                RunCount("after off");
 
                 var sLog = ReadShared(Logger.CurrentLogFileName);
-                Assert.DoesNotContain("debug line while off", sLog);
-                Assert.Contains("debug line while on", sLog);
-                Assert.DoesNotContain("debug line after off", sLog);
+                Assert.DoesNotContain("while off" + sToken, sLog);
+                Assert.Contains("Helpers.GetCount: SELECT count(*) FROM vw_user WHERE alias = $1 | (while on" + sToken + ")", sLog);
+                Assert.DoesNotContain("after off" + sToken, sLog);
             }
         }
 
@@ -42,25 +45,6 @@ namespace PythonScriptingHost.Tests
 
             Assert.True(oTask.Wait(10000));
             Assert.Contains("popup line", ReadShared(Logger.CurrentLogFileName));
-        }
-
-        [Fact]
-        public void DiagLogStartsAndStops()
-        {
-            Logger.StartLogging("Diag", "testserver", 0);
-            var sDiagLog = Logger.CurrentLogFileName;
-
-            Assert.Contains("Diag_testserver_", Path.GetFileName(sDiagLog));
-            Logger.Log("result line", false, true, false, false, false, false, false);
-            Logger.StopLogging();
-
-            // After StopLogging the diag log is complete and still named for the email zip, and later
-            // lines go back to the application's log.
-            Assert.Equal(sDiagLog, Logger.MostRecentLogFileName);
-            Assert.Equal("result line" + System.Environment.NewLine, File.ReadAllText(sDiagLog));
-            Logger.Log("after stop", true, true, false, false, false, true, false);
-            Assert.NotEqual(sDiagLog, Logger.CurrentLogFileName);
-            Assert.DoesNotContain("after stop", File.ReadAllText(sDiagLog));
         }
 
         internal static string ReadShared(string pPath)

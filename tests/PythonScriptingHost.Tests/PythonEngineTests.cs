@@ -45,7 +45,8 @@ namespace PythonScriptingHost.Tests
 Helpers.ExecuteQuery(""DELETE FROM vw_user WHERE alias LIKE 'pyt%'"", ())
 print(Helpers.GetCount('SELECT count(*) FROM vw_user WHERE alias = $1', ('jsmith',)))
 print(Helpers.GetSingleValue('SELECT lastname FROM vw_user WHERE alias = $1', 'mjones'))
-t = Helpers.CreateDataTable('SELECT alias, firstname, lastname FROM vw_user WHERE alias IN ($1, $2)', ('jsmith', 'mjones'))
+# Column names in another case than the table's, as a CSV header may give them.
+t = Helpers.CreateDataTable('SELECT alias AS ""Alias"", firstname AS ""FirstName"", lastname FROM vw_user WHERE alias IN ($1, $2)', ('jsmith', 'mjones'))
 print(t.Rows.Count)
 for r in t.Rows: r['alias'] = 'pyt' + r['alias']
 print(Helpers.InsertDataTableIntoDatabase(t, 'vw_user'))
@@ -118,20 +119,34 @@ Helpers.ExecuteQuery('DELETE FROM tbl_voicefile WHERE streamfilename = $1', (n,)
         }
 
         [Fact]
-        public void SyntaxAndRuntimeErrorsGiveAndMarkTheirLine()
+        public void F5RunsTheScriptOnceShowsAllItsOutputAndMarksTheErrorLine()
         {
-            var oForm = new FrmPythonEditor();
-            var oBox = TestSupport.GetPrivate<RichTextBox>(oForm, "textOutput");
-            var oEditor = TestSupport.GetPrivate<Scintilla>(oForm, "scintillaCode");
+            var oForm = NewEditor(out var oEditor, out var oOutput, out var oResults);
+            var sFile = Path.Combine(_Folder, "runs.txt");
+            var sAppend = "Helpers.AppendToFile(r'" + sFile + "', ";
+
+            // A second F5 while the script runs does nothing, as the disabled Execute button does.
+            oEditor.Text = "import sys, time\n" + sAppend + "'started')\ntime.sleep(1)\n" + sAppend + "'ended')\n" +
+                "sys.stderr.write('to stderr ')\nprint('done', end='')\n";
+            using (var oTimer = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                oTimer.Tick += (s, e) => { oTimer.Stop(); PressF5(oForm); };
+                oTimer.Start();
+                PressF5(oForm);
+            }
+            Assert.Equal(new[] { "started", "ended" }, File.ReadAllLines(sFile));
+            Assert.Contains("completed", oResults.Text);
+            Assert.Contains("to stderr ", oOutput.Text);
+            Assert.Contains("done", oOutput.Text);
 
             // The runtime error is marked where it happens, inside the function, not at the call.
             foreach (var (sScript, iLine, sError) in new[] { ("x = 1\nx = = 2\n", 2, "Syntax error"), ("x = 0\ndef f():\n    return 1 / x\nf()\n", 3, "ZeroDivisionError") })
             {
                 oEditor.Text = sScript;
-                var sResult = new PythonEngine(oBox).Evaluate(sScript);
+                PressF5(oForm);
 
-                Assert.Contains(sError, sResult);
-                Assert.Contains("(line " + iLine + ")", sResult);
+                Assert.Contains(sError, oResults.Text);
+                Assert.Contains("(line " + iLine + ")", oResults.Text);
                 Assert.Equal(2, oEditor.NativeInterface.MarkerGet(iLine - 1) & 2);
             }
         }
@@ -139,18 +154,40 @@ Helpers.ExecuteQuery('DELETE FROM tbl_voicefile WHERE streamfilename = $1', (n,)
         [Fact]
         public void StopScriptEndsARunningScript()
         {
-            var oBox = new RichTextBox();
-            var oEngine = new PythonEngine(oBox);
-            string sResult;
+            var oForm = NewEditor(out var oEditor, out var oOutput, out var oResults);
 
-            using (new System.Threading.Timer(o => oEngine.CancelScript = true, null, 1500, Timeout.Infinite))
-                sResult = oEngine.Evaluate("print('looping')\nwhile True: pass\n");
-
-            Assert.Contains("stopped", sResult);
-            Assert.Contains("looping", oBox.Text);
+            oEditor.Text = "print('looping')\nwhile True: pass\n";
+            using (var oTimer = new System.Windows.Forms.Timer { Interval = 1500 })
+            {
+                oTimer.Tick += (s, e) => { oTimer.Stop(); TestSupport.CallPrivate(oForm, "ToolStripButtonStopScript_Click", oForm, EventArgs.Empty); };
+                oTimer.Start();
+                PressF5(oForm);
+            }
+            Assert.Contains("stopped", oResults.Text);
+            Assert.Contains("looping", oOutput.Text);
 
             // The next run starts with the flag cleared.
-            Assert.Contains("completed", oEngine.Evaluate("print(1)\n"));
+            oEditor.Text = "print(1)\n";
+            PressF5(oForm);
+            Assert.Contains("completed", oResults.Text);
+        }
+
+        // The editor with its engine as Load makes it, in an interactive run (a silent run exits after it).
+        private FrmPythonEditor NewEditor(out Scintilla pEditor, out RichTextBox pOutput, out TextBox pResults)
+        {
+            Logger.SuppressPopups = false;
+            var oForm = new FrmPythonEditor();
+            pEditor = TestSupport.GetPrivate<Scintilla>(oForm, "scintillaCode");
+            pOutput = TestSupport.GetPrivate<RichTextBox>(oForm, "textOutput");
+            pResults = TestSupport.GetPrivate<TextBox>(oForm, "textResults");
+            typeof(FrmPythonEditor).GetField("_Engine", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(oForm, new PythonEngine(pOutput));
+            return oForm;
+        }
+
+        private static void PressF5(FrmPythonEditor pForm)
+        {
+            TestSupport.CallPrivate(pForm, "FrmPythonEditor_KeyUp", pForm, new KeyEventArgs(Keys.F5));
         }
 
         private string RunScript(string pScript)
