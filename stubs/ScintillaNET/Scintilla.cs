@@ -287,8 +287,8 @@ namespace ScintillaNET
             CharAdded?.Invoke(this, new CharAddedEventArgs(c));
         }
 
-        // An open autocomplete list takes its keys first; Ctrl+Z, Ctrl+Y and Ctrl+V go through the
-        // control's own history.
+        // An open autocomplete list takes its keys first. Ctrl+V goes through the control's own history;
+        // Ctrl+Z and Ctrl+Y only keep the box's own undo from running: the form's key-up takes the step.
         private void Box_KeyDown(object sender, KeyEventArgs e)
         {
             if (AutoComplete.IsActive && AutoComplete.HandleKey(e.KeyCode))
@@ -300,8 +300,6 @@ namespace ScintillaNET
             e.Handled = e.Control && (e.KeyCode == Keys.Z || e.KeyCode == Keys.Y || e.KeyCode == Keys.V);
             if (e.Handled && e.KeyCode == Keys.V)
                 CurrentPos = Box.SelectionStart + Edit(Box.SelectionStart, Selection.Length, Clipboard.GetText());
-            else if (e.Handled)
-                Revert(e.KeyCode == Keys.Y);
         }
 
         protected override void OnGotFocus(EventArgs e)
