@@ -198,7 +198,7 @@ namespace ScintillaNET
             int iStart = Box.SelectionStart;
             int iLength = Selection.Length;
 
-            Box.SelectAll();
+            Box.Select(0, Box.TextLength);
             Box.SelectionBackColor = Box.BackColor;
             Box.SelectionColor = Box.ForeColor;
             foreach (var oPair in Markers)
