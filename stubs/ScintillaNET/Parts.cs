@@ -284,7 +284,7 @@ namespace ScintillaNET
         {
             if (_lstWords == null)
             {
-                _lstWords = new ListBox { Width = 260 };
+                _lstWords = new ListBox { Width = 260, ForeColor = SystemColors.WindowText, BackColor = SystemColors.Window };
                 _lstWords.DoubleClick += (s, e) => Close(true);
                 _lstWords.KeyDown += (s, e) => e.Handled = HandleKey(e.KeyCode);
                 _Owner.Controls.Add(_lstWords);
