@@ -357,18 +357,19 @@ namespace ScintillaNET
             if (pShowDialog && new PrintDialog { Document = oDocument }.ShowDialog() != DialogResult.OK)
                 return;
 
-            string[] aLines = _Owner.Text.Split('\n');
-            int iNext = 0;
+            string sRest = _Owner.Text;
             oDocument.PrintPage += (s, e) =>
             {
-                var oFont = _Owner.Box.Font;
-                float fY = e.MarginBounds.Top;
-                do
-                {
-                    e.Graphics.DrawString(aLines[iNext++], oFont, Brushes.Black, e.MarginBounds.Left, fY);
-                    fY += oFont.GetHeight(e.Graphics);
-                } while (iNext < aLines.Length && fY + oFont.GetHeight(e.Graphics) <= e.MarginBounds.Bottom);
-                e.HasMorePages = iNext < aLines.Length;
+                // Mono draws text in points whatever the PageUnit, so the page is laid out in points (the
+                // margins come in hundredths of an inch). A line wider than the margins wraps; the rows that
+                // fit whole print here, the rest on the next page.
+                var oMargins = new RectangleF(e.MarginBounds.X * 0.72f, e.MarginBounds.Y * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
+                var oFormat = new StringFormat(StringFormatFlags.LineLimit);
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.MeasureString(sRest, _Owner.Box.Font, oMargins.Size, oFormat, out int iChars, out _);
+                e.Graphics.DrawString(sRest.Substring(0, iChars), _Owner.Box.Font, Brushes.Black, oMargins, oFormat);
+                sRest = sRest.Substring(iChars);
+                e.HasMorePages = iChars > 0 && sRest.Length > 0;
             };
             oDocument.Print();
         }
