@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using Calranex.Unity.Connection.PythonScriptingHost;
 using Calranex.Utility;
@@ -128,12 +127,7 @@ Helpers.ExecuteQuery('DELETE FROM tbl_voicefile WHERE streamfilename = $1', (n,)
             // A second F5 while the script runs does nothing, as the disabled Execute button does.
             oEditor.Text = "import sys, time\n" + sAppend + "'started')\ntime.sleep(1)\n" + sAppend + "'ended')\n" +
                 "sys.stderr.write('to stderr ')\nprint('done', end='')\n";
-            using (var oTimer = new System.Windows.Forms.Timer { Interval = 300 })
-            {
-                oTimer.Tick += (s, e) => { oTimer.Stop(); PressF5(oForm); };
-                oTimer.Start();
-                PressF5(oForm);
-            }
+            PressF5(oForm, 300, () => PressF5(oForm));
             Assert.Equal(new[] { "started", "ended" }, File.ReadAllLines(sFile));
             Assert.Contains("completed", oResults.Text);
             Assert.Contains("to stderr ", oOutput.Text);
@@ -157,12 +151,7 @@ Helpers.ExecuteQuery('DELETE FROM tbl_voicefile WHERE streamfilename = $1', (n,)
             var oForm = NewEditor(out var oEditor, out var oOutput, out var oResults);
 
             oEditor.Text = "print('looping')\nwhile True: pass\n";
-            using (var oTimer = new System.Windows.Forms.Timer { Interval = 1500 })
-            {
-                oTimer.Tick += (s, e) => { oTimer.Stop(); TestSupport.CallPrivate(oForm, "ToolStripButtonStopScript_Click", oForm, EventArgs.Empty); };
-                oTimer.Start();
-                PressF5(oForm);
-            }
+            PressF5(oForm, 1500, () => TestSupport.CallPrivate(oForm, "ToolStripButtonStopScript_Click", oForm, EventArgs.Empty));
             Assert.Contains("stopped", oResults.Text);
             Assert.Contains("looping", oOutput.Text);
 
@@ -188,6 +177,17 @@ Helpers.ExecuteQuery('DELETE FROM tbl_voicefile WHERE streamfilename = $1', (n,)
         private static void PressF5(FrmPythonEditor pForm)
         {
             TestSupport.CallPrivate(pForm, "FrmPythonEditor_KeyUp", pForm, new KeyEventArgs(Keys.F5));
+        }
+
+        // Presses F5 and, pDelay ms into the run, does pDuring on the editor's thread.
+        private static void PressF5(FrmPythonEditor pForm, int pDelay, Action pDuring)
+        {
+            using (var oTimer = new System.Windows.Forms.Timer { Interval = pDelay })
+            {
+                oTimer.Tick += (s, e) => { oTimer.Stop(); pDuring(); };
+                oTimer.Start();
+                PressF5(pForm);
+            }
         }
 
         private string RunScript(string pScript)
