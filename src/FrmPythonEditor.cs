@@ -465,8 +465,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             if (string.IsNullOrEmpty(pPathToScript))
             {
                 // With no path given, the first .py file listed in the script folder is opened; an
-                // empty folder leaves the editor untouched.
-                var oScripts = Directory.GetFiles(_PythonScriptFolder, "*.py");
+                // empty or missing folder leaves the editor untouched.
+                var oScripts = Directory.Exists(_PythonScriptFolder) ? Directory.GetFiles(_PythonScriptFolder, "*.py") : new string[0];
                 if (oScripts.Length > 0)
                 {
                     pPathToScript = oScripts[0];
@@ -508,6 +508,13 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             catch (Exception ex)
             {
                 Logger.Log("(error) The file could not be read:" + pPathToScript + "," + ex.Message, true, true, false, false, true, true, false);
+
+                // As for a missing file, the path is not adopted, so a later Save cannot overwrite
+                // the unread script with the emptied editor.
+                _CurrentPythonScriptPath = "";
+                ChangeEditedStatus(false);
+
+                return;
             }
 
             _CurrentPythonScriptPath = pPathToScript;
@@ -609,6 +616,9 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             catch (Exception ex)
             {
                 Logger.Log("(error) saving script file:" + ex, true, true, false, false, true, false, false);
+
+                // The edits stay pending under the old path, so closing still prompts for them.
+                return;
             }
 
             _CurrentPythonScriptPath = pFilePath;

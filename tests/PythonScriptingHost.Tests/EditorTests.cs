@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Calranex.Unity.Connection.PythonScriptingHost;
+using Calranex.Utility;
 using ScintillaNET;
 using Xunit;
 
@@ -54,6 +55,32 @@ namespace PythonScriptingHost.Tests
             Assert.StartsWith("import clr", _Scintilla.Text);
             Assert.Equal("", TestSupport.GetPrivate<string>(_frmEditor, "_CurrentPythonScriptPath"));
             Assert.False(_Scintilla.UndoRedo.CanUndo);
+        }
+
+        [Fact]
+        public void LockedScriptAndMissingFolderLoseNothing()
+        {
+            Logger.SuppressPopups = true;
+
+            // With no script folder, a start without a script keeps the editor as it is.
+            typeof(FrmPythonEditor).GetField("_PythonScriptFolder", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(_frmEditor, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+            Call("LoadPythonScript", "");
+            Assert.Equal("a = 1\nb = 2\nc = 3\n", _Scintilla.Text);
+
+            Type("x");
+            using (new FileStream(_sScriptPath, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                // A save that fails leaves the edits pending.
+                Click("SaveToolStripButton_Click");
+                Assert.Equal("Edited*", EditedLabel());
+
+                // A script that can't be read is not taken as the one to save to.
+                Call("LoadPythonScript", _sScriptPath);
+                Assert.Equal("", TestSupport.GetPrivate<string>(_frmEditor, "_CurrentPythonScriptPath"));
+            }
+
+            Logger.SuppressPopups = false;
         }
 
         [Fact]
