@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Calranex.Unity.Connection.PythonScriptingHost.Properties;
 using Calranex.Utility;
 using ScintillaNET;
-using ApplicationVersionCheck = Calranex.Utility.ApplicationVersionCheck;
 
 namespace Calranex.Unity.Connection.PythonScriptingHost
 {
@@ -497,8 +496,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
                 //Read the file...
                 using (var sr = new StreamReader(pPathToScript))
                 {
-                    var sFileContents = sr.ReadToEnd();
-                    scintillaCode.Text = sFileContents;
+                    scintillaCode.Text = sr.ReadToEnd();
 
                     // Emptying the undo history keeps Undo from reverting the load back to an
                     // empty editor.
@@ -531,7 +529,7 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             // Called from outside the UI thread, the call is re-posted through Invoke with the
             // same line number before touching the editor.
             if (scintillaCode.InvokeRequired)
-                scintillaCode.Invoke(new HeighlightLineDelegate(HighlightLine), new object[] { iLine });
+                scintillaCode.Invoke(new HeighlightLineDelegate(HighlightLine), iLine);
             else
             {
                 MarkerInstance oMarker = scintillaCode.Lines[iLine - 1].AddMarker(MarkerError);
@@ -582,9 +580,8 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             }
 
             scintillaCode.CurrentPos = iStart - pCharsToJumpBack;
-            var sWord = scintillaCode.GetWordFromPosition(scintillaCode.CurrentPos);
 
-            return sWord;
+            return scintillaCode.GetWordFromPosition(scintillaCode.CurrentPos);
         }
 
         private void SaveAs()
@@ -1281,9 +1278,9 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             if (iLine < 0)
                 return;
 
-            var b = scintillaCode.Lines[iLine];
-            b.EnsureVisible();
-            b.Select();
+            var oBookmarkLine = scintillaCode.Lines[iLine];
+            oBookmarkLine.EnsureVisible();
+            oBookmarkLine.Select();
         }
 
         private void ToolStripButtonBookMarkToggle_Click(object sender, EventArgs e)
@@ -1316,9 +1313,9 @@ namespace Calranex.Unity.Connection.PythonScriptingHost
             if (iLine < 0)
                 return;
 
-            var b = scintillaCode.Lines[iLine];
-            b.EnsureVisible();
-            b.Select();
+            var oBookmarkLine = scintillaCode.Lines[iLine];
+            oBookmarkLine.EnsureVisible();
+            oBookmarkLine.Select();
         }
 
         private void PrintToolStripMenuItem_Click(object sender, EventArgs e)

@@ -11,7 +11,7 @@ using Xunit;
 namespace PythonScriptingHost.Tests
 {
     /// <summary>
-    /// The editor jobs, each through the form's own handlers on a form loaded with a script.
+    /// What the editor does, each through the form's own handlers on a form loaded with a script.
     /// </summary>
     public class EditorTests : IDisposable
     {
